@@ -30,7 +30,7 @@ namespace option_seria1
     public class option_seria1 : DockablePlugIn
     {
         #region Instance
-        private static option_seria1 _INSTANCE;
+        internal static option_seria1 _INSTANCE;
         #endregion
         #region Controls
         public static UserControl1 U1;
@@ -920,6 +920,9 @@ namespace option_seria1
             L_CultureChanged(null, null);
             L.CultureChanged += new EventHandler(L_CultureChanged);
 
+            U2.ContextMenuStrip = new ContextMenuStrip();
+            U2.ContextMenuStrip.Items.Add(L.T("Экспорт в Excel"), null, ShowMenu5);
+            U2.ContextMenuStrip.Items.Add(L.T("TEST"), null, (s, e) => command_Click(s, new CommandEventArgs()));
         }
         #endregion
 
@@ -1042,7 +1045,7 @@ namespace option_seria1
         /// legs (tables 1 and 2), then returns "PUT". For a futures it subscribes the futures alone
         /// and returns "F"; for anything else it returns "FFF".
         /// </summary>
-        private string UpSignature(string symbol)
+        internal string UpSignature(string symbol)
         {
             Security s = SmartX.Program.DataManager.GetSymbol(symbol);
             if (s.security_type.Contains("OPT"))

@@ -17,7 +17,7 @@ namespace option_seria1
         public IEnumerable<ClosePos> closeposs;
         IEnumerable<MyOrder> myorderss;
         string portff_name;
-        public Portfolio portff;
+        public Portfolio portff = new Portfolio();
         IEnumerable<OpenPos> openposs;
 
         public portf()
@@ -67,10 +67,6 @@ namespace option_seria1
 
         }
 
-        /// <summary>
-        /// portff is never assigned in the shown code, so this line throws NullReferenceException
-        /// unless portff is set from outside first.
-        /// </summary>
         void IPortfolioListener.SetMyPortfolio(Portfolio portf)
         {
             portff_name = portf.name;
