@@ -73,6 +73,7 @@ namespace option_seria1
             this.nComboBox2.Dock = System.Windows.Forms.DockStyle.Top;
             this.nComboBox2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.nComboBox2.Name = "nComboBox2";
+            this.nComboBox2.SelectedIndexChanged += new System.EventHandler(this.nComboBox2_SelectedIndexChanged);
             // 
             // nComboBox1
             // 

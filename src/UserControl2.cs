@@ -47,6 +47,14 @@ namespace option_seria1
         }
 
         /// <summary>
+        /// The portfolio chosen here is the one U1's list, aligned with this one, holds.
+        /// </summary>
+        private void nComboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            option_seria1.U1.nComboBoxCommand3.HostedControl.SelectedIndex = nComboBox2.SelectedIndex;
+        }
+
+        /// <summary>
         /// A checked series gets its tab, unless it has one; an unchecked one loses it.
         /// </summary>
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)

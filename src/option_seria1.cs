@@ -211,8 +211,9 @@ namespace option_seria1
             }
             if (rted) MessageBox.Show("Запущенные на \'Портфеле опционной серии\' автоматы волатильности остановлены, заявки автоматов сняты");
 
-            // Each quote table keeps the subscribed code in column 1. Every table is unsubscribed
-            // with the same listener r that subscribed it, so the key must match exactly.
+            // Each option table keeps the subscribed code in column 1, each futures table that code
+            // less its "_FT". Every table is unsubscribed with the same listener r that subscribed
+            // it, so the key must match exactly.
             for (int i = 0; i < U1.dataTable1.Rows.Count; i++)
             {CustomersRow1 = U1.dataTable1.Rows[i];
 
@@ -230,7 +231,7 @@ namespace option_seria1
             {CustomersRow1 = U1.dataTable3.Rows[i];
 
 
-                string symbol = CustomersRow1[1].ToString();
+                string symbol = CustomersRow1[1].ToString() + "_FT";
                 SmartX.Program.DataManager.UnsubscribeQuotes("RTS_FUT", symbol, r);
             }
 

@@ -34,7 +34,11 @@ namespace SmartX
             plugIn.Size = plugIn.DefaultFloatSize;
             plugIn.Shown += (s, e) => plugIn.Connect(false);
             var timer = new System.Windows.Forms.Timer { Interval = 1000, Enabled = true };
-            timer.Tick += (s, e) => plugIn.Tick();
+            timer.Tick += (s, e) =>
+            {
+                plugIn.Tick();
+                foreach (var quote in DataManager.Quotes.Values.ToList()) DataManager.SendQuote(quote);
+            };
             plugIn.FormClosing += (s, e) =>
             {
                 var ask = plugIn.AskClose();
