@@ -26,6 +26,7 @@ namespace option_seria1.Tests
             change?.Invoke(market);
             panel = new Panel();
             if (template != null) panel.LoadTemplate(template);
+            panel.Show();
             panel.Connect(false);
         }
 
