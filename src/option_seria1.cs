@@ -807,10 +807,10 @@ namespace option_seria1
                 U2.nComboBox1.SelectedIndex = 0;
             }
 
-            // result[0] throws if no series were restored while a specific futures (with a dash)
-            // is selected, because result can be empty at this point.
+            // The first restored series opens in slot 0 when a specific futures (with a dash) is
+            // selected; a template saved with no series checked restores none.
             N_Serues = 1;
-            if (U1.nComboBoxCommand1.ControlText.Contains("-"))
+            if (U1.nComboBoxCommand1.ControlText.Contains("-") && result.Count > 0)
                 U1.Spisok_Striks(U1.nComboBoxCommand1.ControlText, result[0], 0);
             try
             {

@@ -77,6 +77,16 @@ namespace option_seria1.Tests
         }
 
         [Fact]
+        public void J8_TemplateWithFuturesButNoSeriesOpensNoTab()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<PlugIn B_A=\"RTS\" Base_Acyive=\"RTS-3.30\" Date_Expir=\"21.03.2030\" Nodes=\"0\" />");
+            Open(file);
+            Assert.Equal("RTS-3.30", Panel.U1.nComboBoxCommand1.ControlText);
+            Assert.Empty(Panel.LNTabPage);
+        }
+
+        [Fact]
         public void J9_BotOrderRefusesCloseOrdinaryOrdersDoNot()
         {
             Open();
