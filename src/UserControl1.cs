@@ -60,13 +60,11 @@ namespace option_seria1
 
         /// <summary>
         /// Puts the strikes of a series of fut's base asset into slot n, subscribes its calls and
-        /// puts through UpSignature and opens the series' tab.
+        /// puts through UpSignature, opens the series' tab and shows the base asset's tree.
         /// </summary>
         internal void Spisok_Striks(string fut, string series, int n)
         {
             string ba = fut.Split('-')[0];
-            if (option_seria1.My_nodes.Name_BA != ba)
-                option_seria1.U2.Tree(ba);
             var calls = new List<Security>();
             foreach (Security s in option_seria1.securs)
             {
@@ -89,6 +87,8 @@ namespace option_seria1
             option_seria1.U2.tabControl1.TabPages.Add(page);
             option_seria1.LNTabPage.Add(page);
             option_seria1.LNDataGridView.Add(grid);
+            if (option_seria1.My_nodes.Name_BA != ba)
+                option_seria1.U2.nComboBox1.SelectedItem = ba;
         }
 
         static DataRow Row(DataTable table, string code, string suffix)

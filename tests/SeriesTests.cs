@@ -28,8 +28,10 @@ namespace option_seria1.Tests
             Panel.U2.treeView1.Nodes["RTS-3.30"].Nodes["21.03.2030"].Checked = false;
             Assert.Equal(new[] { "20.06.2030" }, Panel.LNTabPage.Select(t => t.Name));
             Panel.U2.nComboBox1.SelectedItem = "Все";
-            Assert.True(Panel.U2.treeView1.Nodes["RTS-6.30"].Nodes["20.06.2030"].Checked);
-            Assert.Single(Panel.LNTabPage);
+            Panel.U2.treeView1.Nodes["Si-6.30"].Nodes["14.06.2030"].Checked = true;
+            Assert.Equal("Si", Panel.U2.nComboBox1.SelectedItem);
+            Assert.True(Panel.U2.treeView1.Nodes["Si-6.30"].Nodes["14.06.2030"].Checked);
+            Assert.Equal(2, Panel.LNTabPage.Count);
         }
 
         [Fact]
