@@ -39,7 +39,7 @@ namespace option_seria1
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "Form1";
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.Form1_Paint);
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.ResizeRedraw = true;
             this.ResumeLayout(false);
         }
 

@@ -48,12 +48,6 @@ namespace option_seria1
                 profile[x] = pl;
             }
         }
-    
-
-        private void Form1_Resize(object sender, EventArgs e)
-        {
-            Invalidate();
-        }
 
         /// <summary>The profile as a line over axes: strikes along the bottom, P/L to the left.</summary>
         private void Form1_Paint(object sender, PaintEventArgs e)
@@ -73,7 +67,8 @@ namespace option_seria1
                 e.Graphics.DrawString(p.Key.ToString(), Font, Brushes.Black, pt.X - 20, area.Bottom + 5);
                 e.Graphics.DrawString(p.Value.ToString(), Font, Brushes.Black, 5, pt.Y - 7);
             }
-            if (profile.Count > 1) e.Graphics.DrawLines(new Pen(Color.Blue, 2), profile.Select(p => at(p.Key, p.Value)).ToArray());
+            if (profile.Count < 2) return;
+            using (var pen = new Pen(Color.Blue, 2)) e.Graphics.DrawLines(pen, profile.Select(p => at(p.Key, p.Value)).ToArray());
         }
     }
 }

@@ -53,7 +53,6 @@ namespace option_seria1
         private void nComboBoxCommand1_SelectedIndexChanged(object sender, EventArgs e)
         {
             nComboBoxCommand2.Items.Clear();
-            if (option_seria1.securs == null) return;
             foreach (string s in Series(nComboBoxCommand1.ControlText))
                 nComboBoxCommand2.Items.Add(s);
         }
@@ -91,13 +90,6 @@ namespace option_seria1
                 option_seria1.U2.nComboBox1.SelectedItem = ba;
         }
 
-        static DataRow Row(DataTable table, string code, string suffix)
-        {
-            foreach (DataRow row in table.Rows)
-                if (row[1] + suffix == code) return row;
-            return null;
-        }
-
         /// <summary>
         /// For each open series: column k+1 of Prt_Opt per strike (row 0 strike, 1 put and 2 call
         /// theoretical price, 3 synthetic F, 4 synthetic straddle, 5 IV, 7 time value, 8 and 9 the
@@ -106,6 +98,7 @@ namespace option_seria1
         private void timer1_Tick(object sender, EventArgs e)
         {
             string[,] p = option_seria1.Prt_Opt;
+            option_seria1 panel = option_seria1._INSTANCE;
             for (int i = 0; i < option_seria1.LNTabPage.Count; i++)
             {
                 int n = (int)option_seria1.LNTabPage[i].Tag;
@@ -117,9 +110,9 @@ namespace option_seria1
                     if (k >= strikes.Count) continue;
                     double K = strikes[k], C, P, F;
                     p[0, k + 1] = K.ToString();
-                    DataRow call = Row(dataTable1, option_seria1.Tickers_striks[n, k, 0], "");
-                    DataRow put = Row(dataTable2, option_seria1.Tickers_striks[n, k, 1], "");
-                    if (call == null || put == null) continue;
+                    DataRow call, put, fut;
+                    if (!panel.IsSignature(option_seria1.Tickers_striks[n, k, 0], out call) || !panel.IsSignature(option_seria1.Tickers_striks[n, k, 1], out put))
+                        continue;
                     p[1, k + 1] = put[6].ToString();
                     p[2, k + 1] = call[6].ToString();
                     p[5, k + 1] = call[7].ToString();
@@ -128,8 +121,7 @@ namespace option_seria1
                     if (!double.TryParse(p[2, k + 1], out C) || !double.TryParse(p[1, k + 1], out P)) continue;
                     p[3, k + 1] = (K + C - P).ToString();
                     p[4, k + 1] = (C + P).ToString();
-                    DataRow fut = Row(dataTable3, call[9].ToString(), "_FT");
-                    if (fut != null && double.TryParse(fut["Last"].ToString(), out F))
+                    if (panel.IsSignature(call[9].ToString(), out fut) && double.TryParse(fut["Last"].ToString(), out F))
                         p[7, k + 1] = (C + P - Math.Abs(F - K)).ToString();
                 }
                 NDataGridView grid = option_seria1.LNDataGridView[i];

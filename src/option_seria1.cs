@@ -1258,7 +1258,7 @@ namespace option_seria1
         /// Finds the table row for a quote code: column 1 of the call and put tables, and column 1
         /// + "_FT" of the futures table. CustomersRow is null when nothing matches.
         /// </summary>
-        private bool IsSignature(string symbol, out DataRow CustomersRow)
+        internal bool IsSignature(string symbol, out DataRow CustomersRow)
         {
 
             for (int i = 0; i < U1.dataTable1.Rows.Count; i++)
