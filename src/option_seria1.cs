@@ -938,10 +938,12 @@ namespace option_seria1
         #region Destructor
         /// <summary>
         /// Backup unsubscription for the call and put tables only. It runs on the finalizer thread
-        /// and uses the static U1, which may already be disposed or replaced.
+        /// and uses the static U1, so only the panel that owns it unsubscribes: a panel refused at
+        /// construction or already disposed leaves the open panel's quotes alone.
         /// </summary>
         ~option_seria1()
         {
+            if (_INSTANCE != this) return;
             DataRow CustomersRow1;
             for (int i = 0; i < U1.dataTable1.Rows.Count; i++)
             {

@@ -38,7 +38,6 @@ namespace option_seria1.Tests
             if (Panel.f11 != null) Panel.f11.Close();
             Modals(() => panel.DisposePlugIn());
             panel.Dispose();
-            GC.SuppressFinalize(panel);
         }
 
         /// <summary>Runs the message loop until done holds, five seconds at most.</summary>

@@ -22,6 +22,14 @@ namespace option_seria1.Tests
             Assert.Equal("Sell Call-стреддл", Panel.U2.nDataGridView3.Rows[4].HeaderCell.Value);
             Assert.Equal(NUIManager.Palette.Control, panel.BackColor);
             Assert.Equal(16, panel.Icon.Width);
+
+            // A second opening is refused, and the refused panel's finalizer leaves the open
+            // panel's quotes subscribed.
+            Check("RTS", "RTS-3.30", "21.03.2030");
+            Assert.Equal(1, Modals(() => Assert.Throws<InvalidOperationException>(() => new Panel())));
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(market.IsSubscribedQuotes("RTS_FUT", "RI100000C30", Panel.r));
         }
 
         [Fact]
@@ -108,7 +116,6 @@ namespace option_seria1.Tests
             Assert.False(market.Orders.Find(o => o.id == 1).active);
             Assert.True(market.Orders.Find(o => o.id == 2).active);
             Assert.DoesNotContain(market.Symbols, s => market.IsSubscribedQuotes("RTS_FUT", s.code, Panel.r));
-            GC.SuppressFinalize(panel);
             panel = null;
         }
     }
