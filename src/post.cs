@@ -58,32 +58,36 @@ namespace option_seria1
 						if (option_seria1.tVolat[i].start)
 						{
 							Security symbol = Program.DataManager.GetSymbol(this.name_s);
-							if (symbol.tiker.Contains(option_seria1.tVolat[i].name))
+							// A quote for a code the host no longer resolves keeps its own price and IV.
+							if (symbol != null && symbol.tiker.Contains(option_seria1.tVolat[i].name))
 							{
 								double strike = symbol.strike;
 								double num = 0;
-								if (option_seria1.U1.dataTable3.Rows.Count > 0)
+								lock (option_seria1._locker3)
 								{
-									for (int k = 0; k < option_seria1.U1.dataTable3.Rows.Count; k++)
+									if (option_seria1.U1.dataTable3.Rows.Count > 0)
 									{
-										DataRow item = option_seria1.U1.dataTable3.Rows[k];
-										string str = item[1].ToString();
-										string tiker = symbol.tiker;
-										// This strips the ticker from its last 'M' to get the
-										// underlying code used in dataTable3. It throws if the
-										// ticker has no 'M'.
-										tiker = tiker.Substring(0, tiker.LastIndexOf('M'));
-										if (str == tiker)
+										for (int k = 0; k < option_seria1.U1.dataTable3.Rows.Count; k++)
 										{
-											// If the future has no Last price, num stays 0.
-											// Log(0/strike) is then -infinity and the smile value
-											// runs to a clamp limit.
-											if (item["Last"]!=null && item["Last"].ToString() != "")
+											DataRow item = option_seria1.U1.dataTable3.Rows[k];
+											string str = item[1].ToString();
+											string tiker = symbol.tiker;
+											// This strips the ticker from its last 'M' to get the
+											// underlying code used in dataTable3. It throws if the
+											// ticker has no 'M'.
+											tiker = tiker.Substring(0, tiker.LastIndexOf('M'));
+											if (str == tiker)
 											{
-												num = Convert.ToDouble(item["Last"]);
+												// If the future has no Last price, num stays 0.
+												// Log(0/strike) is then -infinity and the smile value
+												// runs to a clamp limit.
+												if (item["Last"]!=null && item["Last"].ToString() != "")
+												{
+													num = Convert.ToDouble(item["Last"]);
+													break;
+												}
 												break;
 											}
-											break;
 										}
 									}
 								}

@@ -70,6 +70,10 @@ namespace option_seria1.Tests
             OwnIv(30, 1, 30.2m, true);
             market.SendQuote(market.Quotes["RI105000C30"]);
             Assert.Equal("30.2", c[7]);
+            // A quote for a code the host no longer resolves keeps the quote's own price and IV.
+            market.Symbols.RemoveAll(symbol => symbol.code == "RI105000P30");
+            market.SendQuote(market.Quotes["RI105000P30"]);
+            Assert.Equal(new[] { "24000", "31" }, new[] { p[6], p[7] });
 
             OwnIv(30, 1, 60, false);
             market.SendQuote(market.Quotes["RI105000C30"]);
