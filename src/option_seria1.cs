@@ -257,6 +257,8 @@ namespace option_seria1
                 string symbol = CustomersRow1[1].ToString();
                 SmartX.Program.DataManager.UnsubscribeQuotes("RTS_FUT", symbol, r);
             }
+            NUIManager.GlobalPaletteChange -= new EventHandler(OnPaletteChanged);
+            L.CultureChanged -= new EventHandler(L_CultureChanged);
             U1.Dispose();
             // Clearing the static instance lets the constructor create a new panel after this one
             // is disposed.
