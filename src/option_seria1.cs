@@ -1046,9 +1046,9 @@ namespace option_seria1
             return s;
         }
         /// <summary>
-        /// For an option it subscribes the underlying futures (table 3) and both the call and put
-        /// legs (tables 1 and 2), then returns "PUT". For a futures it subscribes the futures alone
-        /// and returns "F"; for anything else it returns "FFF".
+        /// For an option it subscribes the underlying futures (table 3); for one in Normal status it
+        /// also subscribes both the call and put legs (tables 1 and 2) and returns "PUT". For a
+        /// futures it subscribes the futures alone and returns "F"; for anything else it returns "FFF".
         /// </summary>
         internal string UpSignature(string symbol)
         {
@@ -1079,9 +1079,7 @@ namespace option_seria1
                         SmartX.Program.DataManager.SubscribeQuotes("RTS_FUT", myss, r);
                     }
                     string st3 = S1.tiker;
-                    // && binds tighter than ||, so the Normal-status check only applies to the PA
-                    // case; a CA ticker passes with any status.
-                    if (st3.LastIndexOf("CA") > 5 || st3.LastIndexOf("PA") > 5 && S1.status == Security.SecurityStatus.Normal)
+                    if ((st3.LastIndexOf("CA") > 5 || st3.LastIndexOf("PA") > 5) && S1.status == Security.SecurityStatus.Normal)
                     {
                         if (st3.Contains("PA") && st3.LastIndexOf("PA") > 5)
                         {
@@ -1161,7 +1159,7 @@ namespace option_seria1
                         SmartX.Program.DataManager.SubscribeQuotes("RTS_FUT", myss, r);
                     }
                     string sym1 = S1.tiker;
-                    if (sym1.LastIndexOf("CA") > 5 || sym1.LastIndexOf("PA") > 5 && S1.status == Security.SecurityStatus.Normal)
+                    if ((sym1.LastIndexOf("CA") > 5 || sym1.LastIndexOf("PA") > 5) && S1.status == Security.SecurityStatus.Normal)
                     {
                         if (sym1.Contains("PA") && sym1.LastIndexOf("PA") > 5)
                         {
