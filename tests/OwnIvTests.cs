@@ -36,7 +36,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J5_OwnIvDialogSetsTheBaseAssetsVolat()
+        public void OwnIvDialogSetsTheBaseAssetsVolat()
         {
             Open();
             Panel.U2.nComboBox1.SelectedItem = "Si";
@@ -52,7 +52,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J4_StartedOwnIvPricesOffTheSmileClampedStoppedTakesTheQuote()
+        public void StartedOwnIvPricesOffTheSmileClampedStoppedTakesTheQuote()
         {
             Open();
             Check("RTS", "RTS-3.30", "21.03.2030");
@@ -81,7 +81,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J6_ProfileShowsPayoffAtExpiryOverTheStrikes()
+        public void ProfileShowsPayoffAtExpiryOverTheStrikes()
         {
             Open(change: m =>
             {

@@ -12,7 +12,7 @@ namespace option_seria1.Tests
     public class PanelTests : HostTest
     {
         [Fact]
-        public void J1_OpensWithPointDecimalsCaptionsRowHeadersAndIcon()
+        public void OpensWithPointDecimalsCaptionsRowHeadersAndIcon()
         {
             Open();
             Assert.Equal(".", Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator);
@@ -33,7 +33,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J2_ConnectListsFuturesBaseAssetsAndMatrixPortfolios()
+        public void ConnectListsFuturesBaseAssetsAndMatrixPortfolios()
         {
             Open();
             Assert.Equal(new[] { "Все", "RTS-3.30", "RTS-6.30", "Si-3.30", "Si-6.30" }, Panel.U1.nComboBoxCommand1.HostedControl.Items.Cast<string>());
@@ -46,7 +46,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J2_WithoutEdpMapListsRfAndStPortfolios()
+        public void WithoutEdpMapListsRfAndStPortfolios()
         {
             Open(change: m => m.Accounts.ForEach(a => a.edpId = ""));
             Assert.Equal(new[] { "Выберите портфель", "RF-001", "ST-002" }, Panel.U2.nComboBox2.Items.Cast<string>());
@@ -54,7 +54,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J7_OrdersAndPositionsAreMirrored()
+        public void OrdersAndPositionsAreMirrored()
         {
             Open();
             Assert.Equal(new long[] { 1, 2, 3 }, Panel.mMyOrders.Keys.OrderBy(k => k));
@@ -67,7 +67,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J8_TemplateRestoresBaseAssetPortfolioAndSeries()
+        public void TemplateRestoresBaseAssetPortfolioAndSeries()
         {
             string file = Path.GetTempFileName();
             Open();
@@ -85,7 +85,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J8_TemplateWithFuturesButNoSeriesOpensNoTab()
+        public void TemplateWithFuturesButNoSeriesOpensNoTab()
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "<PlugIn B_A=\"RTS\" Base_Acyive=\"RTS-3.30\" Date_Expir=\"21.03.2030\" Nodes=\"0\" />");
@@ -95,7 +95,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J9_BotOrderRefusesCloseOrdinaryOrdersDoNot()
+        public void BotOrderRefusesCloseOrdinaryOrdersDoNot()
         {
             Open();
             var ask = panel.AskClose();
@@ -107,7 +107,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J10_DisposeCancelsBotOrdersAndUnsubscribesEveryQuote()
+        public void DisposeCancelsBotOrdersAndUnsubscribesEveryQuote()
         {
             Open();
             Check("RTS", "RTS-3.30", "21.03.2030");

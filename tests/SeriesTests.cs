@@ -10,7 +10,7 @@ namespace option_seria1.Tests
     public class SeriesTests : HostTest
     {
         [Fact]
-        public void J3_CheckedSeriesOpenTabsFedByQuotes()
+        public void CheckedSeriesOpenTabsFedByQuotes()
         {
             Open();
             Check("RTS", "RTS-3.30", "21.03.2030", "RTS-6.30", "20.06.2030");
@@ -35,7 +35,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J3_ChoosingFuturesListsItsSeries()
+        public void ChoosingFuturesListsItsSeries()
         {
             Open();
             Panel.U1.nComboBoxCommand1.HostedControl.SelectedItem = "Si-6.30";
@@ -45,7 +45,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J11_DisconnectRemovesEverySeriesTab()
+        public void DisconnectRemovesEverySeriesTab()
         {
             Open();
             Check("Si", "Si-3.30", "15.03.2030", "Si-6.30", "14.06.2030");
@@ -56,7 +56,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J12_ExportWritesTheSeriesTables()
+        public void ExportWritesTheSeriesTables()
         {
             File.Delete("Портфель опционной серии.xls");
             Open();
@@ -73,7 +73,7 @@ namespace option_seria1.Tests
         }
 
         [Fact]
-        public void J13_TestCommandShowsTheFirstOption()
+        public void TestCommandShowsTheFirstOption()
         {
             Open();
             Assert.Equal(1, Modals(() => Panel.U2.ContextMenuStrip.Items[1].PerformClick()));
