@@ -147,10 +147,9 @@ namespace option_seria1
                 foreach (MyOrder order in mMyOrders.Values)
                 {
                     mark_order_id = order.mark_order_id;
-                    // Order ids from 4000000 up to but not including 5000000 mark orders placed by
-                    // the volatility bots; this matches Long_Identify. Any such order blocks the
-                    // close.
-                    if (mark_order_id >= 4000000 && mark_order_id < 5000000)
+                    // Order ids from Long_Identify (4000000) up to but not including 5000000 mark
+                    // orders placed by the volatility bots. Any such order blocks the close.
+                    if (mark_order_id >= Long_Identify && mark_order_id < 5000000)
                     {
                         rted = true;
                         break;
@@ -202,7 +201,7 @@ namespace option_seria1
                 foreach (MyOrder order in mMyOrders.Values)
                 {
                     mark_order_id = order.mark_order_id;
-                    if (mark_order_id >= 4000000 && mark_order_id < 5000000)
+                    if (mark_order_id >= Long_Identify && mark_order_id < 5000000)
                     {                       
                         rted = true;                                                
                         SmartX.Program.DataManager.CancelOrder(order.portfolio, order.id, "RTS_FUT", order.security,MyOrder.OrderType.StopOrder);
@@ -350,7 +349,7 @@ namespace option_seria1
 
         /// <summary>
         /// Undiscounted Black call price F*N(d1) - E*N(d2). There is no rate term, which fits
-        /// options on futures. z2 and z3 are computed but not used.
+        /// options on futures.
         /// </summary>
         private double RIHT(double Sigma, double T, double E, double F)
         {
@@ -362,9 +361,6 @@ namespace option_seria1
                 
                 d1 = (x + (0.5 * Sigma * Sigma * T)) / (Sigma * System.Math.Sqrt(T));
                 d2 = (x - (0.5 * Sigma * Sigma * T)) / (Sigma * System.Math.Sqrt(T));
-                
-                double z2 = NORMCUM(d1);
-                double z3 = NORMCUM(d2);
                 return F * NORMCUM(d1) - E * NORMCUM(d2);
             }
             else
@@ -573,10 +569,8 @@ namespace option_seria1
                 {
                     if (ua.portfolio != ua.edpId && ua.edpId != "")
                     {
-                        string st2 = ua.edpId;
-
                         isDic_Matrix = true;
-                        Dic_Matrix[st2] = ua.portfolio;
+                        Dic_Matrix[ua.edpId] = ua.portfolio;
                     }
                 }
 
@@ -700,7 +694,7 @@ namespace option_seria1
                                 // and are skipped by the empty catch.
                                 string sm1 = Dic_Matrix[portfolio.name];
                                 U2.nComboBox2.Items.Add(portfolio.name);
-                                int j = U1.nComboBoxCommand3.Items.Add(sm1);
+                                U1.nComboBoxCommand3.Items.Add(sm1);
                                 // Unsubscribe first, so that repeated connects do not stack a
                                 // second subscription on listener p.
                                 SmartX.Program.DataManager.UnsubscribePortfoio(sm1, p);
@@ -717,7 +711,7 @@ namespace option_seria1
                         if (portfolio.name.Contains("RF-") || portfolio.name.Contains("ST-"))
                         {
 
-                            int i = U1.nComboBoxCommand3.Items.Add(portfolio.name);
+                            U1.nComboBoxCommand3.Items.Add(portfolio.name);
                             U2.nComboBox2.Items.Add(portfolio.name);
                             SmartX.Program.DataManager.UnsubscribePortfoio(portfolio.name, p);
                             SmartX.Program.DataManager.RequestPortfolio(portfolio.name, p);
@@ -736,7 +730,7 @@ namespace option_seria1
                     {
                         if (portfolio.PfName.Contains("RF-") || portfolio.PfName.Contains("ST-"))
                         {
-                            int j = U1.nComboBoxCommand3.Items.Add(portfolio.PfName);
+                            U1.nComboBoxCommand3.Items.Add(portfolio.PfName);
                             U2.nComboBox2.Items.Add(portfolio.PfName);
                             SmartX.Program.DataManager.UnsubscribePortfoio(portfolio.PfName, p);
                             SmartX.Program.DataManager.RequestPortfolio(portfolio.PfName, p);
