@@ -355,7 +355,7 @@ namespace option_seria1
         {
             if (E != 0)
             {
-                double x, p1, z1, d1, d2;
+                double x, d1, d2;
                 x = System.Math.Log(F / E);
                 
                 
